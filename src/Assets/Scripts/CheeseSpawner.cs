@@ -19,7 +19,7 @@ public class CheeseSpawner : MonoBehaviour
     void SpawnCheese()
     {
         cloneSpawn[0] = Instantiate(whatToSpawn[1], cheesePosition[0].position, Quaternion.Euler(0, 0, 0));
-        cloneSpawn[1] = Instantiate(whatToSpawn[1], cheesePosition[0].position, Quaternion.Euler(0, 0, 0));
-        cloneSpawn[2] = Instantiate(whatToSpawn[1], cheesePosition[0].position, Quaternion.Euler(0, 0, 0));
+        cloneSpawn[1] = Instantiate(whatToSpawn[1], cheesePosition[1].position, Quaternion.Euler(0, 0, 0));
+        cloneSpawn[2] = Instantiate(whatToSpawn[1], cheesePosition[2].position, Quaternion.Euler(0, 0, 0));
     }
 }

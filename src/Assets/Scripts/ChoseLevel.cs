@@ -41,9 +41,10 @@ public class ChoseLevel : MonoBehaviour
 			Analytics.instance.LogEvent("ChoseLevel", "LevelStarted");
 			_ads = FindObjectOfType<AdsInitialize>();
 			_ps = GetComponent<PanelScript>();
+			_currStatusLevel = PlayerPrefs.GetInt("Curr_Status_Level");
+			LevelCurrStatus();
 			_ps.Panel(0, true);
 			_ps.Panel(1, false);
-			_currStatusLevel = PlayerPrefs.GetInt("Curr_Status_Level");
 		}
 
 		void Update()
@@ -97,6 +98,8 @@ public class ChoseLevel : MonoBehaviour
 			_ads.Show();
 			_ads.HideBanner();
 			_time = true;
+			StartCoroutine(ShowAnimations());
+			StartCoroutine(StartGame());
 		}
 		
 		IEnumerator StartGame()

@@ -3,13 +3,13 @@ using UnityEngine;
 public class PickableItem : MonoBehaviour {
 
 	Generator _generator;
-	RelativeMovement _relativeMovement;
+	PlayerControlTPS _relativeMovement;
 	ScoreManager _scoreManager;
 	// Use this for initialization
 	void Start () {
 		_scoreManager = FindObjectOfType<ScoreManager>();
 		_generator = FindObjectOfType<Generator>();
-		_relativeMovement = FindObjectOfType<RelativeMovement>();
+		_relativeMovement = FindObjectOfType<PlayerControlTPS>();
 	}
 	
 	void OnTriggerEnter(Collider other){

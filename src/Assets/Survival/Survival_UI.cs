@@ -59,6 +59,7 @@ public class Survival_UI : MonoBehaviour {
 		_settings = false;
 	}
 	public void OnButtonBackToMenu(){
+		Time.timeScale = 1;
 		SceneManager.LoadScene (0);
 	}
 	public void OnButtonQuit(){
