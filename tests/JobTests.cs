@@ -78,6 +78,8 @@ public class JobTests : Play
         Host.Start();
         Do("click PlayButton", "click NormalButton", "click 1_Level_Button");
         Assert.Equal("Loading", Engine.SceneName);
+        Do("wait 0.2");
+        Assert.InRange(GameObject.Find("Spinner").transform.rotation.w, 0.5f, 0.9f);
         Do("wait 2.1");
         Assert.Equal("Level1", Engine.SceneName);
     }
@@ -111,6 +113,14 @@ public class JobTests : Play
         Assert.True(Part<Image>("Damage_Image").enabled);
         Do("wait 1.5");
         Assert.InRange(Part<HPPlayer>("Player").HP, hp - 14, hp - 10);
+        Host.Start();
+        ToSurvival();
+        Do("wait 4");
+        Animator enemy = Part<Animator>("Enemy1Model");
+        Assert.True(enemy.GetBool("AtackL") || enemy.GetBool("AtackR"));
+        GameObject.Find("Player").transform.position = new Vector3(0, 0, -20);
+        Do("wait 1.6");
+        Assert.False(enemy.GetBool("AtackL") || enemy.GetBool("AtackR"));
     }
 
     [Fact]
@@ -142,6 +152,7 @@ public class JobTests : Play
         ToSurvival();
         Do("wait 1");
         Assert.True(GameObject.Find("Enemy1").transform.position.z < 4);
+        Assert.Null(Playing("Step") ?? Playing("Jump"));
         Do("wait 3");
         Part<AI_HP>("Enemy1").HP = 0;
         Do("wait 0.1");
@@ -226,8 +237,11 @@ public class JobTests : Play
         Assert.False(cheeses[2].activeInHierarchy);
         Host.Start();
         ToLevel1();
+        Assert.Null(Playing("Step") ?? Playing("Jump"));
         Do("stick Vertical 1", "wait 3");
         Assert.True(GameObject.Find("Player").transform.position.z > 0.1f);
+        Assert.NotNull(Playing("Step"));
+        Assert.Null(Playing("Jump"));
     }
 
     [Fact]

@@ -119,6 +119,8 @@ public class Survival_AI : MonoBehaviour {
 		if(_getAttack == true){
 			_damageTimer += Time.deltaTime;
 			if(_damageTimer >= _endTime){
+				_atackLAnim = false;
+				_atackRAnim = false;
 				_damageTimer = 0;
 				_getAttack = false;
 			}

@@ -26,10 +26,10 @@ public class Survival_HP_Player : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (_FPC) {
+		if (_FPC && (CnControls.CnInputManager.GetAxis("Horizontal") != 0 || CnControls.CnInputManager.GetAxis("Vertical") != 0)) {
 			ServiceManager.GetInstance().GetService<AudioService>().PlaySound(true,"Step", false, this._stepSounds);
 		}
-		if (_FPC) {
+		if (_FPC && _FPC.GetComponent<Rigidbody>().velocity.y > 0) {
 			ServiceManager.GetInstance().GetService<AudioService>().PlaySound(true,"Jump", false, this._jumpSounds);
 		}		
 		_currHP = _hp;

@@ -9,6 +9,6 @@ public class ImageLoadRotator : MonoBehaviour
 		}
 		void Update()
 		{
-			iTween.RotateBy(img, new Vector3(0f, 0f, 20f), 0);
+			img.transform.Rotate(new Vector3(0f, 0f, 360f * Time.deltaTime));
 		}
 	}
