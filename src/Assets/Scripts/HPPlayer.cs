@@ -31,10 +31,10 @@ public class HPPlayer : MonoBehaviour
 		
 	    void Update()
 		{
-			if((bool)_FPC && (CnInputManager.GetAxis("Horizontal") != 0 || CnInputManager.GetAxis("Vertical") != 0))
+			if(_FPC && (CnInputManager.GetAxis("Horizontal") != 0 || CnInputManager.GetAxis("Vertical") != 0))
 				ServiceManager.GetInstance().GetService<AudioService>().PlaySound(true, "Step", false, _stepSounds);		
 
-			if((bool)_FPC && _FPC.GetComponent<Rigidbody>().velocity.y > 0)
+			if(_FPC && _FPC.GetComponent<Rigidbody>().velocity.y > 0)
 				ServiceManager.GetInstance().GetService<AudioService>().PlaySound(true, "Jump", false, _jumpSounds);		
 			
 			_currHP = _hp;

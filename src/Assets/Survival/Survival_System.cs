@@ -19,7 +19,7 @@ public class Survival_System : MonoBehaviour {
 		_ps = GetComponent<PanelScript> ();
 		_ps.Panel (0, false);
 		_timeText.text = "Life Time : " + Convert.ToInt64 (_timer);
-		_killsText.text = "Kills : " + Convert.ToInt64 (_kills);
+		_killsText.text = "Kills : " + _kills;
 		_kills = 0;
 		_survivalKills = PlayerPrefs.GetInt ("Survival_Kills_Value");
 		_survivalTime = PlayerPrefs.GetInt ("Survival_Time_Value");
@@ -29,14 +29,14 @@ public class Survival_System : MonoBehaviour {
 	void Update () {
 		_timer += Time.deltaTime;
 		_timeText.text = "Life Time : " + Convert.ToInt64 (_timer);
-		_killsText.text = "Kills : " + Convert.ToInt64 (_kills);
+		_killsText.text = "Kills : " + _kills;
 		if (_end == true) {
 			Time.timeScale = 0;
 			_ps.Panel(0, true);
 			_endTimeText.text = "Life Time : " + Convert.ToInt64 (_timer);
-			_endKillsText.text = "Kills : " + Convert.ToInt64 (_kills);
-			if(_survivalKills <= Convert.ToInt32(_kills) && _survivalTime <= Convert.ToInt32(_timer)){
-				PlayerPrefs.SetInt("Survival_Kills_Value", Convert.ToInt32(_kills));
+			_endKillsText.text = "Kills : " + _kills;
+			if(_survivalKills <= _kills && _survivalTime <= Convert.ToInt32(_timer)){
+				PlayerPrefs.SetInt("Survival_Kills_Value", _kills);
 				PlayerPrefs.SetInt("Survival_Time_Value", Convert.ToInt32(_timer));
 			}
 			_end = false;
