@@ -186,9 +186,9 @@ public class Atack : MonoBehaviour
                 _atackRAnim = true;
             }
 
-            Ray _ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2));           
+            Ray ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2));           
 
-            if (Physics.Raycast(_ray, out _hit, _maxDistance, _layerMask))
+            if (Physics.Raycast(ray, out _hit, _maxDistance, _layerMask))
             {
                 _hpEnemy = _hit.collider.gameObject.GetComponent<HPEnemy>();
                 _timeOutSound = true;
@@ -223,12 +223,12 @@ public class Atack : MonoBehaviour
             System.Random r = new System.Random();
             _damagePunch = r.Next(25, 35);
 
-            Ray _ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2));
+            Ray ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2));
 
             _punchArmS = true;
             _punchAnim.SetActive(true);
 
-            if (Physics.Raycast(_ray, out _hit, _maxDistance, _layerMask))
+            if (Physics.Raycast(ray, out _hit, _maxDistance, _layerMask))
             {
                 _hpEnemy = _hit.collider.gameObject.GetComponent<HPEnemy>();
                 _enemyTransform = _hit.collider.gameObject.transform;
@@ -236,7 +236,7 @@ public class Atack : MonoBehaviour
                 _timeOutSound = true;
                 _hpEnemy.HP -= _damagePunch;
 
-                _enemyTransform.position += _ray.direction + _ray.direction;
+                _enemyTransform.position += ray.direction + ray.direction;
 
                 _hpBg.enabled = true;
                 _hpBar.enabled = true;

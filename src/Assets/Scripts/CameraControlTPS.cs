@@ -49,10 +49,10 @@ public class CameraControlTPS : MonoBehaviour
     private Vector3 PositionCorrection(Vector3 target, Vector3 position)
     {
         Debug.DrawLine(target, position, Color.blue);
-        RaycastHit hit1;
-        if (Physics.Linecast(target, position, out hit1))
+        RaycastHit hit;
+        if (Physics.Linecast(target, position, out hit))
         {
-            float distance = Vector3.Distance(target, hit1.point);
+            float distance = Vector3.Distance(target, hit.point);
             Vector3 regPos = target - transform.rotation * Vector3.forward * distance;
             position = new Vector3(regPos.x, position.y, regPos.z);
         }

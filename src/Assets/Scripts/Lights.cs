@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Lights : MonoBehaviour
 	{
-		Light _ligth;
+		Light _light;
 		float _endTime;
 		float _timerOne;
 		float _timerTwo;
@@ -10,7 +10,7 @@ public class Lights : MonoBehaviour
 		// Use this for initialization
 		void Start()
 		{
-			_ligth = this.GetComponent<Light>();
+			_light = this.GetComponent<Light>();
 			_endTime = Random.Range(1, 2);
 		}
 		// Update is called once per frame
@@ -18,15 +18,15 @@ public class Lights : MonoBehaviour
 		{
 			_timerOne += Time.deltaTime;
 			if(_timerOne >= _endTime){
-				_ligth.color = Color.green;
+				_light.color = Color.green;
 				_endTime = Random.Range(1, 2);
 				_timerTwo += Time.deltaTime;
 				if(_timerTwo >= _endTime){
-					_ligth.color = Color.red;
+					_light.color = Color.red;
 					_endTime = Random.Range(1, 2);
 					_timerThree += Time.deltaTime;
 					if(_timerThree >= _endTime){
-						_ligth.color = Color.yellow;
+						_light.color = Color.yellow;
 						_timerOne = 0;
 						_timerTwo = 0;
 						_timerThree = 0;

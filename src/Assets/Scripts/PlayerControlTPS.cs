@@ -47,13 +47,13 @@ public class PlayerControlTPS : MonoBehaviour {
 		}
 	}
 	bool GetJump(){
-		bool _jump2 = false;
+		bool grounded = false;
 		RaycastHit hit;
 		Ray ray = new Ray (transform.position, Vector3.down);
 		if (Physics.Raycast (ray, out hit, _jumpDistance, _layerMask)) {
-			_jump2 = true;
+			grounded = true;
 		}
-		return _jump2 ;
+		return grounded ;
 	}
 	void Update () {
 		if (_end == false) {
